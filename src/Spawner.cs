@@ -1,0 +1,23 @@
+using UnityEngine;
+using System.Collections;
+
+public class Spawner : MonoBehaviour {
+
+	public float timeBetweenSpawns;
+	public GameObject[] objectsToSpawn;
+
+	void Start () 
+	{
+		StartCoroutine (SpawnObject ());
+	}
+
+	/// <summary>
+	/// Each spawn schedules the next, so spawning goes on until the object is destroyed.
+	/// </summary>
+	IEnumerator SpawnObject ()
+	{
+		yield return new WaitForSeconds (timeBetweenSpawns);
+		GameObject go = Instantiate (objectsToSpawn[Random.Range(0, objectsToSpawn.Length)], transform.position, Quaternion.identity) as GameObject;
+		StartCoroutine (SpawnObject ());
+	}
+}
