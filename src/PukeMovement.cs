@@ -36,7 +36,7 @@ public class PukeMovement : MonoBehaviour {
 	void FixedUpdate () 
 	{
 		// Moves a fifth of a unit per physics step along the facing direction.
-		parentObj.Translate (transform.forward / 5);
+		parentObj.Translate (transform.forward / 5, Space.World);
 	}
 
 	void OnTriggerEnter2D(Collider2D other) 
