@@ -67,7 +67,7 @@ public class Puke : MonoBehaviour {
 
 			GameObject pukePrefab = Instantiate (puke, transform.position, transform.rotation) as GameObject;
 			// Random scatter of up to 5 times the spread in degrees each way.
-			pukePrefab.transform.eulerAngles = new Vector3 (transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z + Random.Range (-pukeSpread, pukeSpread) * 5);
+			pukePrefab.transform.eulerAngles = new Vector3 (transform.eulerAngles.x + Random.Range (-pukeSpread, pukeSpread) * 5, transform.eulerAngles.y, transform.eulerAngles.z);
 		}
 		if (Input.GetMouseButtonUp (0) && Time.timeScale == 1) 
 		{

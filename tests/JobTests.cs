@@ -102,6 +102,7 @@ public class JobTests
 		Assert.Equal("PukeLoop", loop.clip.name);
 		Assert.Equal(100 - 5 - 0.02f * 0.02f / 3 * 1275, gc.puke, 3);
 		Assert.Equal(50, Tagged("Untagged", "Puke").Length);
+		Assert.NotEqual((Vector2)Find("Mouth").transform.forward, (Vector2)Tagged("Untagged", "Puke").Last().transform.forward);
 		Input.mouseHeld = false;
 		Run(1);
 		Assert.True(loop.mute);
