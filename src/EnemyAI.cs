@@ -26,7 +26,7 @@ public class EnemyAI : MonoBehaviour {
 		speed = speed * GameObject.FindGameObjectWithTag ("Canvas").GetComponent<TransitionHandler>().speed;
 		// After timeOnScreen seconds the enemy is sent off screen and removed.
 		StartCoroutine (FlyAway ());
-		Physics.IgnoreLayerCollision (0, 8, true);
+		Physics2D.IgnoreLayerCollision (0, 8, true);
 		player = GameObject.FindGameObjectWithTag ("Player");
 		targetPos = RandomPos ();
 		anim = GetComponent<Animator> ();

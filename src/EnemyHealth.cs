@@ -6,13 +6,13 @@ public class EnemyHealth : MonoBehaviour {
 	public GameObject heart;
 
 	/// <summary>
-	/// Negative adj is damage. At zero or below, a heart drops, the kill is counted and the object
+	/// Negative adj is damage. On reaching zero or below, a heart drops, the kill is counted and the object
 	/// is destroyed.
 	/// </summary>
 	public void AdjustHealth(int adj)
 	{
 		health += adj;
-		if (health <= 0) 
+		if (health <= 0 && health - adj > 0) 
 		{
 			Instantiate(heart, transform.position, Quaternion.identity);
 			GameObject.FindGameObjectWithTag("Canvas").GetComponent<TransitionHandler>().UpdateKillCount();

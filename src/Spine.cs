@@ -22,8 +22,8 @@ public class Spine : MonoBehaviour {
 		for (var i = 0; i < spineLinks.Length; i++) 
 		{
 			// Spreads the links evenly between the bottom and the control point; link i takes i
-			// over the link count of the height.
-			spineLinks[i].position = new Vector2(controlObject.position.x * i / spineLinks.Length + 6,
+			// over the link count of the way.
+			spineLinks[i].position = new Vector2((controlObject.position.x - bottomObject.position.x) / spineLinks.Length * i + parentObj.position.x,
 			                                     (controlObject.position.y - bottomObject.position.y) / spineLinks.Length * i
 			                                     + parentObj.position.y);
 		}

@@ -211,9 +211,11 @@ public class JobTests
 		Run(1);
 		Assert.Equal((Vector2)(Find("BulletSpawn").transform.right * 0.1f), (Vector2)(bone.position - from));
 		Spine spine = Find("Skeleton Boss").GetComponent<Spine>();
-		Assert.Equal(new Vector2(6 * 3 / 4f + 6, 4 / 4f * 3 - 2), (Vector2)spine.spineLinks[3].position);
+		Find("HEAD").transform.position += Vector3.right * 2;
+		Run(1);
+		Assert.Equal(new Vector2(2 / 4f * 3 + 6, 4 / 4f * 3 - 2), (Vector2)spine.spineLinks[3].position);
 		Assert.Equal(3, spine.spineLinks[3].GetComponent<SpriteRenderer>().sortingOrder);
-		Assert.Equal(new Vector2(6 * 4 / 5f, 4 / 5f * 4), (Vector2)Tagged("Untagged", "Link").Single(l => l.GetComponent<Test>() != null).transform.position);
+		Assert.Equal(new Vector2(6 + 2 * 4 / 5f, 4 / 5f * 4 - 3), (Vector2)Tagged("Untagged", "Link").Single(l => l.GetComponent<Test>() != null).transform.position);
 	}
 
 	[Fact]

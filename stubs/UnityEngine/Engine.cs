@@ -101,10 +101,9 @@ namespace UnityEngine
 			contacts = touching;
 		}
 
-		// Boxes whose circles around them meet are tested on the separating axes of both boxes' edges.
+		// Boxes are tested on the separating axes of both boxes' edges.
 		static bool Overlap(Vector2[] p, Vector2[] q) =>
-			Vector2.Distance(p[0] + p[2], q[0] + q[2]) <= Vector2.Distance(p[0], p[2]) + Vector2.Distance(q[0], q[2])
-			&& new[] { p[1] - p[0], p[2] - p[1], q[1] - q[0], q[2] - q[1] }.All(n => Span(p, n, q) && Span(q, n, p));
+			new[] { p[1] - p[0], p[2] - p[1], q[1] - q[0], q[2] - q[1] }.All(n => Span(p, n, q) && Span(q, n, p));
 
 		static bool Span(Vector2[] corners, Vector2 n, Vector2[] other) =>
 			corners.Max(c => c.x * n.x + c.y * n.y) >= other.Min(c => c.x * n.x + c.y * n.y);
@@ -205,7 +204,7 @@ namespace UnityEngine
 		public static void Quit() => quitRequested = true;
 	}
 
-	public static class Physics
+	public static class Physics2D
 	{
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
