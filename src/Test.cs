@@ -14,7 +14,7 @@ public class Test : MonoBehaviour {
 	void Update () 
 	{
 		// Puts this link at linkNumber over links of the way from the bottom to the control point.
-		transform.position = new Vector2 (bottomObject.position.x + (controlObject.position.x - bottomObject.position.x) * linkNumber / links,
+		transform.position = new Vector2 ((controlObject.position.x - bottomObject.position.x) / links * linkNumber + bottomObject.position.x,
 		                                 (controlObject.position.y - bottomObject.position.y) / links * linkNumber + bottomObject.position.y);
 	}
 }
