@@ -39,11 +39,9 @@ public class SkeletonAI : MonoBehaviour {
 
 	void Aim ()
 	{
-		float dist;
-		float angle;
-		dist = Mathf.Atan2(player.position.y - spriteThing.transform.position.y, player.position.x - spriteThing.transform.position.x);
+		float radians = Mathf.Atan2(player.position.y - spriteThing.transform.position.y, player.position.x - spriteThing.transform.position.x);
 		// Converts radians to degrees.
-		angle = 57.295776f * dist;
+		float angle = Mathf.Rad2Deg * radians;
 		// The factor of 100 turns almost instantly toward the player each frame.
 		spriteThing.transform.rotation = Quaternion.Slerp(spriteThing.transform.rotation, Quaternion.Euler (0, 0, angle), Time.deltaTime * 100);
 	}

@@ -119,6 +119,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Rad2Deg = 57.295776f;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	}
