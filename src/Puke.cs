@@ -61,9 +61,9 @@ public class Puke : MonoBehaviour {
 				gc.AdjustHealth (-Time.deltaTime * 2);
 			}
 			
-			mousePos = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+			mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			// Aims slightly above the cursor, a third of the distance higher, to arc the shot.
-			transform.LookAt (new Vector3 (mousePos.x, mousePos.y + Vector2.Distance (mousePos, (Vector2)transform.position) / 3, 0));
+			transform.LookAt (new Vector3 (mousePos.x, mousePos.y + Vector2.Distance (mousePos, transform.position) / 3, 0));
 
 			GameObject pukePrefab = Instantiate (puke, transform.position, transform.rotation) as GameObject;
 			// Random scatter of up to 5 times the spread in degrees each way.
