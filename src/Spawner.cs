@@ -17,7 +17,7 @@ public class Spawner : MonoBehaviour {
 	IEnumerator SpawnObject ()
 	{
 		yield return new WaitForSeconds (timeBetweenSpawns);
-		GameObject go = Instantiate (objectsToSpawn[Random.Range(0, objectsToSpawn.Length)], transform.position, Quaternion.identity) as GameObject;
+		Instantiate (objectsToSpawn[Random.Range(0, objectsToSpawn.Length)], transform.position, Quaternion.identity);
 		StartCoroutine (SpawnObject ());
 	}
 }
