@@ -191,7 +191,7 @@ public class JobTests
 		Transform eye = Find("Eye").transform;
 		Run(100);
 		Vector3 to = player.transform.position - eye.position;
-		Assert.Equal(Mathf.Atan2(to.y, to.x) * 57.29578f + 360, eye.eulerAngles.z, 1);
+		Assert.Equal(Mathf.Atan2(to.y, to.x) * Mathf.Rad2Deg + 360, eye.eulerAngles.z, 1);
 		Assert.Equal(Color.green, beam.color);
 		Run(60);
 		Assert.Equal(Color.yellow, beam.color);
