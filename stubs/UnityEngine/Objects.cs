@@ -184,7 +184,7 @@ namespace UnityEngine
 			set => rotation = Quaternion.Euler(value.x, value.y, value.z);
 		}
 
-		public Vector3 right => rotation * new Vector3(1, 0, 0);
+		public Vector3 right => rotation * Vector3.right;
 		public Vector3 forward => rotation * new Vector3(0, 0, 1);
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
